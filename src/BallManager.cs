@@ -56,7 +56,7 @@ public class BallManager : MonoBehaviour
         {
         	OnSelect();
         }
-        else if (newState == Game_State.GAME_ST_PLAYING)
+        else if (newState == Game_State.GAME_ST_PLAYING && oldState != Game_State.GAME_ST_PAUSE)
         {
             OnStart();
         }

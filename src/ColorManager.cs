@@ -38,17 +38,17 @@ public class ColorManager
         TextAsset content = item.resAsset as TextAsset;
         string jsonString = content.text;
         JsonData jsonData = JsonMapper.ToObject(jsonString);
-        if(jsonData.Contains("data"))
+        if(jsonData.ContainsKey("data"))
         {
             JsonData data = jsonData["data"];
             for(int i =0;i<data.Count;++i)
             {
                 JsonData element = data[i];
-                if(element.Contains("index"))
+                if(element.ContainsKey("index"))
                 {
                     int index = int.Parse(element["index"].ToString());
 
-                    if(element.Contains("color"))
+                    if(element.ContainsKey("color"))
                     {
                         JsonData colors = element["color"];
                         

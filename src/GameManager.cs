@@ -70,6 +70,9 @@ public class GameManager : MonoBehaviour
 
 		gameMgr = GetComponent<Node>();
 
+		ColorManager.GetInstance().LoadColorConfig();
+		LevelFileManager.GetInstance().LoadLevelFileConfig();
+
 		Reset();
 	}
 

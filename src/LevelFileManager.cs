@@ -32,7 +32,7 @@ public class LevelFileManager
         TextAsset content = item.resAsset as TextAsset;
         string jsonString = content.text;
         JsonData jsonData = JsonMapper.ToObject(jsonString);
-        if (jsonData.Contains("files"))
+        if (jsonData.ContainsKey("files"))
         {
             JsonData fileData = jsonData["files"];
 

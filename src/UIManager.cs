@@ -189,12 +189,12 @@ public class UIManager : MonoBehaviour
 
     public void ShowWaitUI()
     {
-
+        waitUI.Show();
     }
 
     public void HideWaitUI()
     {
-
+        waitUI.Hide();
     }
 
     public void ShowUnlockTipUI()
