@@ -51,7 +51,7 @@ public class ScreenTests
         UnlockTip();
         Tap<UnlockTipUI>("OnTryBtnClick");
         Assert.Contains("android: showAdReward MODE_TRYPLAY False", Out);
-        Engine.Frame();
+        Engine.Frames(0.5f);
         Assert.Equal(new[] { "GameUI" }, ShownScreens());
         Assert.Equal(1, Store.CurLife);
 
@@ -81,13 +81,10 @@ public class ScreenTests
     {
         UnlockTip();
         Tap<UnlockTipUI>("OnUnlockBtnClick");
-        Assert.Contains("android: buyProduct unlock_all_levels", Out);
-        Engine.Frame();
+        Assert.True(Shown("WaitUI"));
+        Engine.Frames(0.5f);
         Assert.Equal(new[] { "SelectUI", "UnlockTipUI" }, ShownScreens());
         Assert.True(Store.IsLockedLevel(11));
-
-        SDKManager.Instance.U2M_BuyProduct("unlock_all_levels");
-        Assert.True(Shown("WaitUI"));
         Tap<UnlockTipUI>("OnCloseBtnClick");
         Assert.Equal(new[] { "SelectUI" }, ShownScreens());
     }

@@ -35,7 +35,7 @@ public class StoreTests
         Game.Start();
         Tap<StartUI>("OnRemoveAdsBtnClick");
         Assert.Contains("android: buyProduct remove_ads", Out);
-        Engine.Frame();
+        Engine.Frames(0.5f);
         Assert.False(SDKManager.Instance.IsNoAD());
         Assert.True(Shown("removeAdsBtn"));
         Assert.False(Shown("WaitUI"));

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Android bridge and the game's Java side (ads, store, more games). Each
-// call writes a line. It answers as the Java side would, by a message to the SDKManager object at
-// the next frame: the banner loads, a reward video is watched to the end, and the store answers
+// call writes a line. It answers as the Java side would, by a message to the SDKManager object half
+// a second later: the banner loads, a reward video is watched to the end, and the store answers
 // unpaid (M2U_BuyOver only). Nothing here can report a payment. Not Unity's code.
 namespace UnityEngine
 {

@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
-        static List<(string target, string method, object value)> messages = new List<(string, string, object)>();
+        static List<(string target, string method, object value, int at)> messages = new List<(string, string, object, int)>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int frame;
@@ -153,9 +153,8 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
 
-            var queued = messages.ToArray();
-            messages.Clear();
-            foreach (var m in queued) GameObject.Find(m.target)?.SendMessage(m.method, m.value);
+            foreach (var m in messages.ToArray())
+                if (m.at <= frame && messages.Remove(m)) GameObject.Find(m.target)?.SendMessage(m.method, m.value);
 
             foreach (MonoBehaviour mb in Behaviours().ToArray())
                 if (!mb.destroyed && mb.gameObject.activeInHierarchy) Begin(mb);
@@ -232,10 +231,10 @@ namespace UnityEngine
             }
         }
 
-        // The Android side answers with UnitySendMessage, delivered at the next frame.
+        // The Android side answers with UnitySendMessage, half a second (30 frames) later.
         internal static void Answer(string target, string method, object value)
         {
-            messages.Add((target, method, value));
+            messages.Add((target, method, value, frame + 30));
         }
 
         // The pointer: held down at a screen x, or lifted (a tap on the play field).
