@@ -35,9 +35,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = Engine.Copy(source);
-            return original is GameObject ? copy as T : copy.components[source.components.IndexOf(original as Component)] as T;
+            return Engine.Copy(original as GameObject) as T;
         }
     }
 
@@ -46,7 +44,6 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         bool active = true;
         public Transform transform { get; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name)
         {

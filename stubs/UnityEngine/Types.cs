@@ -26,7 +26,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color black { get { return new Color(0, 0, 0, 1); } }
-        public override string ToString() { return "RGBA(" + r.ToString("0.000") + ", " + g.ToString("0.000") + ", " + b.ToString("0.000") + ", " + a.ToString("0.000") + ")"; }
     }
 
     public struct Rect
@@ -78,7 +77,6 @@ namespace UnityEngine
     // Orthographic, size 640: one world unit a pixel, centred on the camera.
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 640;
 
         public static Camera main { get { return Engine.objects.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.gameObject.activeInHierarchy); } }
