@@ -37,7 +37,6 @@ public class GameUI : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        UpdateLifeImg();
     }
 
     public void Hide()

@@ -185,8 +185,9 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy) continue;
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
+                BoxCollider2D box = go.GetComponent<BoxCollider2D>();
                 if (body != null) { if (body.simulated) bodies.Add(body); }
-                else if (go.GetComponent<BoxCollider2D>() != null) statics.Add(go.GetComponent<BoxCollider2D>());
+                else if (box != null) statics.Add(box);
             }
             foreach (Rigidbody2D body in bodies)
             {

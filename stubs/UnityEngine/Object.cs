@@ -1,7 +1,6 @@
 // Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, MonoBehaviour,
 // Transform): only what the game, the example and the tests call. Not Unity's code.
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
