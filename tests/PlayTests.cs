@@ -1,3 +1,5 @@
+using System.Reflection;
+using PRILARIX;
 using UnityEngine;
 using static Game;
 
@@ -138,5 +140,18 @@ public class PlayTests
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(0, BallManager.Instance.ballPool.Count());
         Assert.Equal(10, BrickManager.Instance.brickPool.Count());
+    }
+
+    [Fact]
+    public void APoolHandsOutNodesBeforeItsStartHasRunAndKeepsThemAfter()
+    {
+        Game.Start();
+        FieldInfo reference = typeof(Pool).GetField("reference", BindingFlags.Instance | BindingFlags.NonPublic);
+        Pool pool = new GameObject("early").AddComponent<Pool>();
+        reference.SetValue(pool, reference.GetValue(BallManager.Instance.ballPool));
+        Node first = pool.Create();
+        Engine.Frame();
+        Assert.NotSame(first, pool.Create());
+        Assert.Equal(2, pool.Count());
     }
 }

@@ -27,13 +27,14 @@ namespace PRILARIX
 
 
 				public Pool()
-				{}
-
-				public void Start()
 				{
 						parameter.count = 0;
 						parameter.index = -1;
 						parameter.capacity = 0;
+				}
+
+				public void Start()
+				{
 				}
 
 				/// <summary>
