@@ -5,7 +5,7 @@ using PRILARIX;
 
 /// <summary>
 /// The host's part, as Unity's scene would hold it: every object of the game, with the fields its
-/// inspector would set. Pools come before the managers that use them in Start.
+/// inspector would set.
 /// </summary>
 public static class Scene
 {
