@@ -1,18 +1,3 @@
-namespace LitJson
-{
-    public enum JsonType
-    {
-        None,
-        Object,
-        Array,
-        String,
-        Int,
-        Long,
-        Double,
-        Boolean
-    }
-
-}
 /// <summary>
 /// State names paired in UIManager.OnGameStateChanged; each handled pair decides which screens to
 /// show.
