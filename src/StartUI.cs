@@ -110,15 +110,14 @@ public class StartUI : MonoBehaviour
     public void OnSoundOnBtnClick()
     {
         UIManager.Instance.PlayBtnClickSound();
-        // Tapping the "on" button turns sound off (state 0), and the "off" button turns it on
-        // (state 1).
-        SoundManager.Instance.SetSoundState(0);
+        // Tapping the "on" button turns sound off, and the "off" button turns it on.
+        SoundManager.Instance.SetSoundState(SoundManager.SOUND_OFF);
     }
 
     public void OnSoundOffBtnClick()
     {
         UIManager.Instance.PlayBtnClickSound();
-        SoundManager.Instance.SetSoundState(1);
+        SoundManager.Instance.SetSoundState(SoundManager.SOUND_ON);
     }
 
     public void OnRestoreBtnClick()
