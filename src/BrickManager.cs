@@ -128,10 +128,10 @@ public class BrickManager : MonoBehaviour
         float posY = 0;
         for(int i = 0; i < 51; i++)
         {
-            posY = (float)brickOffY - (3 * i + 6 + 12 * i);
+            posY = brickOffY - (3 * i + 6 + 12 * i);
             for(int j = 0; j < 47; j ++)
             {
-                posX = (float)brickOffX + 3 * j + 6 + 12 * j;
+                posX = brickOffX + 3 * j + 6 + 12 * j;
 
                 int color = info.levelData[i, j];
 
@@ -140,7 +140,7 @@ public class BrickManager : MonoBehaviour
                     Color c = ColorManager.GetInstance().GetColor(color);
                     BrickStatic brick = (BrickStatic)wallPool.Create();
                     brick.SetParent(brickPanel);
-                    brick.SetPosition((float)posX, (float)posY, 0);
+                    brick.SetPosition(posX, posY, 0);
                     brick.SetColor(c);
                 }
                 else if(color == 0)
@@ -152,7 +152,7 @@ public class BrickManager : MonoBehaviour
                     Color c = ColorManager.GetInstance().GetColor(color);
                     Brick brick = (Brick)brickPool.Create();
                     brick.SetParent(brickPanel);
-                    brick.SetPosition((float)posX, (float)posY, 0);
+                    brick.SetPosition(posX, posY, 0);
                     brick.SetColor(c);
                 }
             }

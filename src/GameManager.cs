@@ -62,7 +62,7 @@ public class GameManager : MonoBehaviour
 	void Start()
 	{
 		//设置不能自动待机
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		Input.multiTouchEnabled = false;
 

@@ -21,7 +21,7 @@ public class TimeUtils
 				// The epoch is shifted to local time, so timestamps are offset by the machine's
 				// time zone.
 				DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime (new System.DateTime (1970, 1, 1, 0, 0, 0, 0));
-				return dtStart.AddSeconds ((double)seconds);
+				return dtStart.AddSeconds (seconds);
 		}
 
 		public static long ConvertDateTimeToLong (DateTime time)
