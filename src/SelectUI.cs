@@ -202,8 +202,7 @@ public class SelectUI : MonoBehaviour
             starImg05.SetActive(true);
         }
 
-        bool b = StoreManager.Instance.IsLockedLevel(StoreManager.Instance.CurSelectLevel);
-        if (b)
+        if (StoreManager.Instance.IsLockedLevel(StoreManager.Instance.CurSelectLevel))
         {
             lockImg.SetActive(true);
         }
