@@ -57,12 +57,12 @@ public class ColorManager
                         if (colors.Count != 3)
                             continue;
 
-                        Color temp = new Color((int.Parse(colors[0].ToString()) / colorConst),
+                        Color color = new Color((int.Parse(colors[0].ToString()) / colorConst),
                             (int.Parse(colors[1].ToString()) / colorConst), (int.Parse(colors[2].ToString()) / colorConst));
 
                         // Dictionary.Add throws on a repeated index, which stops the rest of the
                         // list loading.
-                        colorDic.Add(index, temp);
+                        colorDic.Add(index, color);
                     }                    
                 }
             }

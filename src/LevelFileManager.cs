@@ -38,11 +38,11 @@ public class LevelFileManager
 
             for(int i =0; i<fileData.Count; ++i)
             {
-                string temp = fileData[i].ToString();
+                string fileName = fileData[i].ToString();
                 // Blank names are skipped, so they don't take up a level number.
-                if(temp != null && temp != string.Empty)
+                if(fileName != null && fileName != string.Empty)
                 {
-                    fileList.Add(temp);
+                    fileList.Add(fileName);
                 }
             }
         }

@@ -194,23 +194,23 @@ public class StoreManager : MonoBehaviour
 
     public void AddLevelData(int level, int star)
     {
-        bool flag = false;
+        bool isChanged = false;
         if (levelData.ContainsKey(level))
         {
             // Only a better star count replaces the old one, and only a change triggers a save.
             if (levelData[level] < star)
             {
                 levelData[level] = star;
-                flag = true;
+                isChanged = true;
             }
         }
         else
         {
             levelData.Add(level, star);
-            flag = true;
+            isChanged = true;
         }
 
-        if (flag)
+        if (isChanged)
         {
             SaveLevelData();
         }
