@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour
 
         if (isSuccess)
         {
-            int starCnt = StoreManager.Instance.GetStarCntBuyLife();
+            int starCnt = StoreManager.Instance.GetStarCntByLife();
             StoreManager.Instance.AddLevelData(StoreManager.Instance.CurSelectLevel, starCnt);
             gameMgr.Sequence(new Tween[]
                 {

@@ -163,7 +163,7 @@ public class StoreManager : MonoBehaviour
         }
     }
 
-    public int GetStarCntBuyLife()
+    public int GetStarCntByLife()
     {
         return curLife;
     }
